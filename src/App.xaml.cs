@@ -31,13 +31,18 @@ namespace Stimulsoft.Reports.Setup
             File.WriteAllBytes(MsiFile, msiBytes);
 
             // Startup runs before the StartupUri window is created, so this handler is in place
-            // before it. Any unresolved assembly, whatever its name, gets the embedded library.
+            // before it. Only a request for WixSharp.Msi gets the embedded library, loaded once.
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
         }
 
+        private static Assembly wixSharpMsi;
+
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            return Assembly.Load(Stimulsoft.Reports.Setup.Properties.Resources.WixSharp_Msi);
+            if (new AssemblyName(args.Name).Name != "WixSharp.Msi")
+                return null;
+
+            return wixSharpMsi ?? (wixSharpMsi = Assembly.Load(Stimulsoft.Reports.Setup.Properties.Resources.WixSharp_Msi));
         }
 
         public static string MsiFile { get; set; }
