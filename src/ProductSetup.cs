@@ -350,13 +350,13 @@ namespace Stimulsoft.Reports.Setup
             // With only JavaScript picked this is LibWeb, LibNet, LibWpf, LibPHP, LibJava,
             // LibFlex, DesignerWPF and DesignerFlex; with every edition picked it is empty and
             // REMOVE= carries no names.
-            var removeAllFeatures = Features.Where(f => !addFeatures.Contains(f)).ToList();
+            var removeFeatures = Features.Where(f => !addFeatures.Contains(f)).ToList();
 
             // MSI feature lists are comma-separated with no spaces, e.g.
             // ADDLOCAL=Core,LibJS,DesignerJS,DesignerNET.
             var addLocalParam = $"ADDLOCAL={string.Join(",", addFeatures)}";
-            var removeAll = $"REMOVE={string.Join(",", removeAllFeatures)}";
-            var customParam = $"CUSTOM_UI=true {addLocalParam} {removeAll}";
+            var removeParam = $"REMOVE={string.Join(",", removeFeatures)}";
+            var customParam = $"CUSTOM_UI=true {addLocalParam} {removeParam}";
 
             base.StartRepair(customParam);
         }
